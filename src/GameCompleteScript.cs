@@ -45,9 +45,10 @@ public class GameCompleteScript : MonoBehaviour {
 
     public void RankUp()
     {
-
-      
-
+        // Each call raises the saved rank by one, up to the last of totalRanks.
+        if (PlayerPrefs.GetInt("rank") < totalRanks.Length - 1)
+            PlayerPrefs.SetInt("rank", PlayerPrefs.GetInt("rank") + 1);
+        Rank.text = totalRanks[PlayerPrefs.GetInt("rank")];
     }
 
     public void LevelComplete()

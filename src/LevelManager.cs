@@ -32,6 +32,8 @@ public class LevelManager : MonoBehaviour {
 	void Start ()
 	{
 		levelTask = 0;
+		Constants.LoadCounter = 0;
+		Constants.starttime = Constants.LevelOver = Constants.gameOver = false;
 		// Play stays frozen while the objective dialog is shown. VerticalTiltAdjustment in
 		// GameControl sets the time scale back to 1.
 		Time.timeScale = 0;

@@ -14,6 +14,7 @@ public class MainMenuScipt : MonoBehaviour {
 	bool exitAdsOnce;
 	void Start(){
 		exitAdsOnce = false;
+		StartCoroutine (splashdisable ());
 		if (deleteAllPrefs)
 			PlayerPrefs.DeleteAll ();
 	}

@@ -13,6 +13,7 @@ public class ModeSelection : MonoBehaviour {
 		if (PlayerPrefs.HasKey ("Mode") == false) {
 			PlayerPrefs.SetInt ("Mode", 0);
 		}
+		SetLock ();
 	}
 
 	void Update()

@@ -53,15 +53,6 @@ public class UIManager : MonoBehaviour
         instance = this;
     }
 
-    private void Update()
-    {
-        // Escape opens pause only while no pause, complete or fail dialog is showing, so it cannot
-        // stack dialogs.
-        if (Input.GetKeyDown(KeyCode.Escape) && PauseDialoge.activeSelf == false && GameCompleteDialoge.activeSelf == false && GameFailDialoge.activeSelf == false)
-        {
-            GamePause(true);
-        }
-    }
     public void AddTask()
     {
         taskBar.value++;

@@ -6,10 +6,6 @@ using UnityEngine;
 
 using UnityEngine.UI;
 
-using DG.Tweening;
-
-using MoreMountains.NiceVibrations;
-
 
 
 /// <summary>
