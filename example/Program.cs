@@ -112,6 +112,8 @@ public static class Program
         if (o.GetComponent<Text>() is Text text) line += " \"" + text.text + "\"";
         if (o.GetComponent<Image>() is Image image) line += " fill=" + image.fillAmount;
         if (o.GetComponent<Slider>() is Slider slider) line += " value=" + slider.value;
+        Vector3 scale = o.transform.localScale;
+        if (scale.x != 1 || scale.y != 1 || scale.z != 1) line += " scale=" + scale.x;
         Console.WriteLine(line);
         for (int i = 0; i < o.transform.childCount; i++) Show(o.transform.GetChild(i).gameObject, depth + 1);
     }

@@ -22,7 +22,7 @@ public static class Scenes
     {
         SoundManager sound = Add<SoundManager>("SoundManager");
         foreach (string clip in new[] { "buttonClick", "crash", "signalBlink", "childHurrah", "horn", "radio" })
-            Set(sound, clip, sound.gameObject.AddComponent<AudioSource>());
+            Set(sound, clip, Add<AudioSource>(clip, sound.gameObject));
         Add<AdsManager>("AdsManager");
         if (scene.buildIndex == 0)
         {
@@ -138,7 +138,8 @@ public static class Scenes
         checkSignalForPlayer signalCheck = car0.AddComponent<checkSignalForPlayer>();
         signalCheck.distance = 15;
         signalCheck.distance1 = 5;
-        Make("Passenger", car0);
+        GameObject seated = Make("Passenger", car0);
+        for (int i = 0; i < 3; i++) Make("Seated" + i, seated, false).AddComponent<Animator>();
         GameObject campos = Make("campos", car0);
         for (int i = 0; i < 3; i++) Make("pos" + i, campos);
 

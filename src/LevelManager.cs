@@ -34,6 +34,8 @@ public class LevelManager : MonoBehaviour {
 		levelTask = 0;
 		Constants.LoadCounter = 0;
 		Constants.starttime = Constants.LevelOver = Constants.gameOver = false;
+		// The rings left to fly through: every active object tagged "checkpoint".
+		TotalRings = GameObject.FindGameObjectsWithTag ("checkpoint").Length;
 		// Play stays frozen while the objective dialog is shown. VerticalTiltAdjustment in
 		// GameControl sets the time scale back to 1.
 		Time.timeScale = 0;

@@ -78,6 +78,15 @@ public class checkparking : MonoBehaviour {
 
     {
 
+        // Once every passenger of the spot has boarded, the next full park lets them out.
+        if (passenger != null && passengerloadcount == passenger.transform.childCount)
+
+        {
+
+            passengerloaded = true;
+
+        }
+
         // done latches so parkingcomplete is set only once per full alignment; any exit clears it.
         if (park1 == true && park2 == true && park3 == true && park4 == true)
 
@@ -122,7 +131,8 @@ public class checkparking : MonoBehaviour {
 
             parkingbar.GetComponent<Image>().fillAmount = 0;
 
-            // passengerloaded is only set false here, so this path always goes to parksucces.
+            // With the spot's passengers aboard, the car's own passengers walk out and the level
+            // completes.
             if (passengerloaded)
 
             {

@@ -1,5 +1,6 @@
 // Stand-in for the game's ad layer (AdsManager): the door to its ad networks and store pages, which
-// are not rebuilt. Each call records its name, in order; nothing is shown and nothing goes out.
+// are not rebuilt. Each call records its name, in order, and prints it; nothing is shown and nothing
+// goes out.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -13,18 +14,24 @@ public class AdsManager : MonoBehaviour
 
     void Awake() { instance = this; }
 
-    public void HideBanner() { calls.Add("HideBanner"); }
-    public void ShowInterstitial() { calls.Add("ShowInterstitial"); }
-    public void ShowInterstitial_FB() { calls.Add("ShowInterstitial_FB"); }
-    public void ShowAppLovin() { calls.Add("ShowAppLovin"); }
-    public void ShowChartBoost() { calls.Add("ShowChartBoost"); }
-    public void ShowUnityAd() { calls.Add("ShowUnityAd"); }
-    public void ShowRewardedVideo() { calls.Add("ShowRewardedVideo"); }
-    public void RateUs() { calls.Add("RateUs"); }
-    public void MoreApps() { calls.Add("MoreApps"); }
+    static void Record(string call)
+    {
+        calls.Add(call);
+        System.Console.WriteLine("AdsManager: " + call);
+    }
+
+    public void HideBanner() { Record("HideBanner"); }
+    public void ShowInterstitial() { Record("ShowInterstitial"); }
+    public void ShowInterstitial_FB() { Record("ShowInterstitial_FB"); }
+    public void ShowAppLovin() { Record("ShowAppLovin"); }
+    public void ShowChartBoost() { Record("ShowChartBoost"); }
+    public void ShowUnityAd() { Record("ShowUnityAd"); }
+    public void ShowRewardedVideo() { Record("ShowRewardedVideo"); }
+    public void RateUs() { Record("RateUs"); }
+    public void MoreApps() { Record("MoreApps"); }
     public bool CheckRewardedVideoIsAvailable()
     {
-        calls.Add("CheckRewardedVideoIsAvailable");
+        Record("CheckRewardedVideoIsAvailable");
         return rewardedVideoAvailable;
     }
 }

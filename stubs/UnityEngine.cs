@@ -60,7 +60,13 @@ namespace UnityEngine
     public class Collision { public GameObject gameObject; public Collision(GameObject other) { gameObject = other; } }
     public class Rigidbody : Component { public bool isKinematic; public Vector3 velocity; }
     public class Animation : Component { public bool isPlaying; public void Play() { isPlaying = true; } }
-    public class AudioSource : Component { public bool isPlaying; public void Play() { isPlaying = true; } public void Stop() { isPlaying = false; } }
+    // The host hears a sound as a line naming its object.
+    public class AudioSource : Component
+    {
+        public bool isPlaying;
+        public void Play() { isPlaying = true; Console.WriteLine(gameObject.name + " plays"); }
+        public void Stop() { if (isPlaying) Console.WriteLine(gameObject.name + " stops"); isPlaying = false; }
+    }
     public class Animator : Component
     {
         Dictionary<string, bool> bools = new Dictionary<string, bool>();
@@ -108,6 +114,7 @@ namespace UnityEngine
 
         public static GameObject Find(string name) { return Host.objects.FirstOrDefault(o => o.name == name && o.activeInHierarchy); }
         public static GameObject FindGameObjectWithTag(string tag) { return Host.objects.FirstOrDefault(o => o.tag == tag && o.activeInHierarchy); }
+        public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(o => o.tag == tag && o.activeInHierarchy).ToArray(); }
     }
 
     public class Transform : Component

@@ -192,11 +192,22 @@ public class GameplayTests : Play
         Assert.True(On("VehicleControls"));
         Assert.False(Get<Rigidbody>("Car0").isKinematic);
 
+        // With every passenger aboard, the next full park lets the car's own passengers out.
+        Run("stay Car0 park1", "stay Car0 park2", "stay Car0 park3", "stay Car0 park4", "wait 0.7");
+        Assert.All(Enumerable.Range(0, 3).Select(i => Find("Seated" + i)), p => Assert.True(p.activeSelf && p.GetComponent<Animator>().GetBool("iswalk")));
+        Assert.False(On("VehicleControls"));
+        Assert.True(Get<Rigidbody>("Car0").isKinematic);
+        CameraController.instance.CamBtnClick();
+        Assert.False(On("GameCompleteDialoge"));
+        Run("wait 1.5");
+        Assert.True(On("GameCompleteDialoge"));
+
         Run("enter Car0 TrafficCar");
         Assert.Equal(0, Get<UnityEngine.AI.NavMeshAgent>("TrafficCar").speed);
         Run("exit Car0 TrafficCar");
         Assert.Equal(8, Get<UnityEngine.AI.NavMeshAgent>("TrafficCar").speed);
-        Run("hit Car0 Building");
+        Open(0, 2);
+        Run("press GameControl objectiveok", "hit Car0 Building");
         Assert.True(SoundManager.instance.crash.isPlaying);
         Assert.False(On("heliSound"));
         Assert.Equal(0, Time.timeScale);
