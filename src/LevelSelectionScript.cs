@@ -14,9 +14,9 @@ public class LevelSelectionScript : MonoBehaviour {
 	public string NextSceneName;
 	public string ChallengeModeName;
 	void Start () {
-		SetLock ();
-		// SetLock runs first, so the lock state uses the Mode stored before this line.
+		// Set before SetLock, so the locks show the progress of the mode the level plays in.
 		PlayerPrefs.SetInt("Mode", 1);
+		SetLock ();
 	}
 
 	void Update()

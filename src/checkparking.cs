@@ -163,6 +163,11 @@ public class checkparking : MonoBehaviour {
 
             {
 
+                // One characterDelay chain walks the spot's passengers for each successful park.
+                if (!parksucces)
+
+                    StartCoroutine(characterDelay());
+
                 parksucces = true;
 
                 done1 = true;
@@ -171,13 +176,11 @@ public class checkparking : MonoBehaviour {
 
         }
 
-        // Runs every frame while parksucces is true, starting a new characterDelay each frame
-        // until parkaccessfalse clears it after 3.5 s.
+        // Runs every frame while parksucces is true, until parkaccessfalse clears it 3.5 s after
+        // the characterDelay chain ends.
         if (parksucces == true)
 
         {
-
-            StartCoroutine(characterDelay());
 
             parkingobj.transform.GetChild(0).gameObject.SetActive(false);
 
@@ -229,11 +232,10 @@ public class checkparking : MonoBehaviour {
 
         {
 
-            StartCoroutine(characterDelay());
-
-            // Incremented after the recursive start, so the next call uses the new value only once
-            // its wait ends.
+            // Incremented before the recursive start, so the next call walks the next child.
             count++;
+
+            StartCoroutine(characterDelay());
 
         }
 

@@ -185,10 +185,16 @@ public class GameplayTests : Play
         Assert.False(On("VehicleControls"));
         Assert.True(Get<Rigidbody>("Car0").isKinematic);
         characterMovement[] walkers = Enumerable.Range(0, 3).Select(i => Get<characterMovement>("Walker" + i)).ToArray();
+        // The passengers start walking one a second, and the car is held 4.5 s after the third, even
+        // when the sensors fill the bar again meanwhile.
         Assert.Equal(new[] { true, false, false }, walkers.Select(w => w.enabled));
-        Run("wait 1.1");
+        Run("stay Car0 park1", "stay Car0 park2", "stay Car0 park3", "stay Car0 park4", "wait 0.9");
+        Assert.Equal(new[] { true, true, false }, walkers.Select(w => w.enabled));
+        Run("wait 1");
         Assert.Equal(new[] { true, true, true }, walkers.Select(w => w.enabled));
-        Run("wait 3.5");
+        Run("wait 4");
+        Assert.False(On("VehicleControls"));
+        Run("wait 1");
         Assert.True(On("VehicleControls"));
         Assert.False(Get<Rigidbody>("Car0").isKinematic);
 

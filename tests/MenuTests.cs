@@ -91,6 +91,12 @@ public class MenuTests : Play
         Host.Load(2);
         Run("key escape");
         Assert.Equal("MainMenu", Scene);
+
+        // Opened after the explore mode, the screen shows and plays the missions' progress.
+        PlayerPrefs.SetInt("Mode", 2);
+        Host.Load(2);
+        Assert.False(On("Lock3"));
+        Assert.Equal(1, Pref("Mode"));
     }
 
     [Fact]
