@@ -149,7 +149,7 @@ public class CarWorking : MonoBehaviour
 
                 // Freezing is delayed half a second, so the car settles before it is made
                 // kinematic.
-                Invoke("DelayFareezeCar", 0.5f);
+                Invoke("DelayFreezeCar", 0.5f);
 
 
 
@@ -170,7 +170,7 @@ public class CarWorking : MonoBehaviour
 
     }
 
-    void DelayFareezeCar()
+    void DelayFreezeCar()
 
     {
 

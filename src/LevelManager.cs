@@ -60,14 +60,14 @@ public class LevelManager : MonoBehaviour {
 			} else if (currentlevelNumber == 2) {
 				UIManager.instance.SetObjectDialoge (true, "Load this car to carrier truck.");
 				VehicleManager.instance.SetPlayer (PlayerType.Car, 0, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Truck, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Truck, 0);
 				TruckWorking.instance.CarLift1.SetActive (true);
 				StartCoroutine (ActivateNextCheckPoint ());
 
 			} else if (currentlevelNumber == 3) {
 				UIManager.instance.SetObjectDialoge (true, "Transport the luxury car to the Cargo site of airport");
 				VehicleManager.instance.SetPlayer (PlayerType.Truck, 0, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 0);
 				// Parenting the car to the truck makes it move with the truck.
 				VehicleManager.instance.Cars.transform.GetChild (0).transform.parent = VehicleManager.instance.selectedPlayer.transform;
 				StartCoroutine (ActivateNextCheckPoint ());
@@ -75,8 +75,8 @@ public class LevelManager : MonoBehaviour {
 			} else if (currentlevelNumber == 4) {
 				UIManager.instance.SetObjectDialoge (true, "Unload this car carefully from truck and load it into cargo plane");
 				VehicleManager.instance.SetPlayer (PlayerType.Car, 0, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Truck, 0);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Plane, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Truck, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Plane, 0);
 				TruckWorking.instance.CarLift1.SetActive (true);
 				AirCraftWorking.instance.CargoDoor (true);
 				StartCoroutine (ActivateNextCheckPoint ());
@@ -90,17 +90,17 @@ public class LevelManager : MonoBehaviour {
 			} else if (currentlevelNumber == 6) {
 				UIManager.instance.SetObjectDialoge (true, "Transform all robots into cars and load it into Car Carrier truck");
 				VehicleManager.instance.SetPlayer (PlayerType.Robot, 0, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Truck, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Truck, 0);
 				TruckWorking.instance.CarLift1.SetActive (true);
 				StartCoroutine (ActivateNextCheckPoint ());
 
 			} else if (currentlevelNumber == 7) {
 				UIManager.instance.SetObjectDialoge (true, "Transport these luxury Cars to airport safely and Park Them on airport.");
 				VehicleManager.instance.SetPlayer (PlayerType.Truck, 0, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 0);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 1);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 2);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 3);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 1);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 2);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 3);
 				// Reparenting removes a car from Cars, so the next one shifts to index 0. Four
 				// passes therefore move the first four cars, and Cars needs at least four
 				// children.
@@ -117,19 +117,19 @@ public class LevelManager : MonoBehaviour {
 				// Set to the same car index that is passed to SetPlayer below.
 				currentLevelInfo.CarPositionCounter = 3;
 				VehicleManager.instance.SetPlayer (PlayerType.Car, 3, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 0);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 1);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 2);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Plane, 1);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 1);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 2);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Plane, 1);
 				AirCraftWorking.instance.CargoDoor (true);
 				StartCoroutine (ActivateNextCheckPoint ());
 
 			} else if (currentlevelNumber == 9) {
 				UIManager.instance.SetObjectDialoge (true, "Fly the cargo plane and shift all luxury robotic cars to another airport");
 				VehicleManager.instance.SetPlayer (PlayerType.Plane, 1, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 0);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 1);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 2);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 1);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 2);
 
 				// Three cars go into the plane's hold, then the car now at index 0 is moved to the
 				// scene root. This needs at least four cars under Cars.
@@ -145,9 +145,9 @@ public class LevelManager : MonoBehaviour {
 				UIManager.instance.SetObjectDialoge (true, "Load All cars to carrier truck.");
 				currentLevelInfo.CarPositionCounter = 2;
 				VehicleManager.instance.SetPlayer (PlayerType.Car, 2, true);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 0);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Car, 1);
-				VehicleManager.instance.SetExtraVehiclePossiion (PlayerType.Truck, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 0);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Car, 1);
+				VehicleManager.instance.SetExtraVehiclePosition (PlayerType.Truck, 0);
 				TruckWorking.instance.CarLift1.SetActive (true);
 				StartCoroutine (ActivateNextCheckPoint ());
 

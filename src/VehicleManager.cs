@@ -133,7 +133,7 @@ public class VehicleManager : MonoBehaviour
     /// Places a non-player vehicle at a start point, frozen and not controllable. Cars use the
     /// start point matching index; trucks and planes always use slot 0.
     /// </summary>
-    public void SetExtraVehiclePossiion(PlayerType playerType, int index)
+    public void SetExtraVehiclePosition(PlayerType playerType, int index)
     {
         if (playerType == PlayerType.Car)
         {
@@ -164,7 +164,7 @@ public class VehicleManager : MonoBehaviour
     /// <summary>
     /// Waiting zero seconds delays the kinematic switch to the next frame.
     /// </summary>
-    IEnumerator FareezVehicle(GameObject Obj)
+    IEnumerator FreezeVehicle(GameObject Obj)
     {
         yield return new WaitForSeconds(0);
         Obj.GetComponent<Rigidbody>().isKinematic = true;
