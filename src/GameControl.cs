@@ -211,16 +211,16 @@ public class GameControl : MonoBehaviour {
 
 
 
-	IEnumerator Signalactivated(GameObject temp, GameObject signalbtn)
+	IEnumerator Signalactivated(GameObject signalLight, GameObject signalbtn)
 	{
-		temp.SetActive(true);
+		signalLight.SetActive(true);
 		signalbtn.SetActive(true);
 		SoundManager.instance.signalBlinkSounds ();
 		yield return new WaitForSeconds(0.3f);
-		temp.SetActive(false);
+		signalLight.SetActive(false);
 		signalbtn.SetActive(false);
 		yield return new WaitForSeconds(0.5f);
-		StartCoroutine(Signalactivated(temp, signalbtn));
+		StartCoroutine(Signalactivated(signalLight, signalbtn));
 	}
 
 
@@ -261,28 +261,28 @@ public class GameControl : MonoBehaviour {
 		AeroplaneUserControl4Axis.baseMatrix = Matrix4x4.TRS (Vector3.zero, rotateFix, new Vector3 (1, 1, 1)).inverse;
 	}
 
-	public void TiltAdjustmentDialoge(GameObject temp)
+	public void TiltAdjustmentDialoge(GameObject dialog)
 	{
 		SoundManager.instance.ButtonClickSound ();
-		temp.SetActive (true);
+		dialog.SetActive (true);
 		// This only hides the pause dialog. Time stays at 0 until VerticalTiltAdjustment sets it
 		// back to 1.
 		UIManager.instance.GamePause (false);
 	}
 
-	public void RateUsIlikeIt(GameObject temp)
+	public void RateUsIlikeIt(GameObject dialog)
 	{
 		SoundManager.instance.ButtonClickSound ();
-		temp.SetActive (false);
+		dialog.SetActive (false);
 		// A value of -1 records that the player chose to rate.
 		PlayerPrefs.SetInt ("rateuscount", -1);
 		AdsManager.instance.RateUs ();
 
 	}
-	public void RateUsNotNow(GameObject temp)
+	public void RateUsNotNow(GameObject dialog)
 	{
 		SoundManager.instance.ButtonClickSound ();
-		temp.SetActive (false);
+		dialog.SetActive (false);
 	}
 
 	public void ConratsOk(GameObject obj)

@@ -35,8 +35,8 @@ public class UIManager : MonoBehaviour
     bool helpScreenDone;
     float smooth = 0.0f;
     float value = 0;
-    bool qoruitineActive = false;
-    bool qoruitineActive1 = false;
+    bool barFilling = false;
+    bool barDraining = false;
 
     public GameObject GetInTheCarBtn, GetOutTheCarBtn;
     public GameObject BombTriggerBtn;
@@ -65,13 +65,13 @@ public class UIManager : MonoBehaviour
     }
 
     //Set getting in and out of vehicle controls
-    void GetInTheCar(bool temp)
+    void GetInTheCar(bool isActive)
     {
-        GetInTheCarBtn.SetActive(temp);
+        GetInTheCarBtn.SetActive(isActive);
     }
-    void GetOutTheCar(bool temp)
+    void GetOutTheCar(bool isActive)
     {
-        GetOutTheCarBtn.SetActive(temp);
+        GetOutTheCarBtn.SetActive(isActive);
     }
 
     //HowToPlay Dialoge Vehicle and Plane
@@ -115,19 +115,19 @@ public class UIManager : MonoBehaviour
     }
 
     //ParkingBar
-    void ActiveParkingbar(bool temp)
+    void ActiveParkingbar(bool isActive)
     {
-        parkingBar.SetActive(temp);
+        parkingBar.SetActive(isActive);
     }
 
     /// <summary>
     /// Each call adds another repeating invoke that is never cancelled here, so repeated calls make
     /// the bar move faster.
     /// </summary>
-    void ParkingBarProgress(float temp)
+    void ParkingBarProgress(float target)
     {
-        value = temp;
-        if (temp > 0)
+        value = target;
+        if (target > 0)
         {
             // Positive targets fill up toward value every 0.1 seconds; zero or negative targets
             // drain instead.
@@ -135,7 +135,7 @@ public class UIManager : MonoBehaviour
         }
         else
         {
-            value = temp;
+            value = target;
             InvokeRepeating("SmoothBarFillNeg", 0.10f, 0.10f);
         }
     }
@@ -149,12 +149,12 @@ public class UIManager : MonoBehaviour
         smooth += 0.0001f;
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount <= value)
         {
-            qoruitineActive = true;
+            barFilling = true;
             parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount += smooth;
         }
         else
         {
-            qoruitineActive = false;
+            barFilling = false;
         }
         // Reaching 0.9 counts as parked: the bar resets to empty and the level completes, even if
         // value is lower.
@@ -172,19 +172,19 @@ public class UIManager : MonoBehaviour
         smooth += 0.0001f;
         if (parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount >= value && parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount >= 0.01f)
         {
-            qoruitineActive1 = true;
+            barDraining = true;
             parkingBar.transform.GetChild(0).GetComponent<Image>().fillAmount -= smooth;
         }
         else
         {
-            qoruitineActive1 = false;
+            barDraining = false;
         }
     }
 
     //Set Engine Start Btn
-    public void SetEngineStartButtons(bool temp)
+    public void SetEngineStartButtons(bool isActive)
     {
-        EngineOnButton.SetActive(temp);
+        EngineOnButton.SetActive(isActive);
     }
 
     //Set Objective Dialoge

@@ -4,7 +4,7 @@ using UnityEngine.UI;
 
 public class characterMovement : MonoBehaviour {
 
-    GameObject temp;
+    GameObject door;
 
     bool done;
 
@@ -32,10 +32,10 @@ public class characterMovement : MonoBehaviour {
 	void Update () {
 
         // Looked up each frame; with no tagged door object this throws.
-        temp = GameObject.FindGameObjectWithTag("door");
+        door = GameObject.FindGameObjectWithTag("door");
 
         // At most 0.06 units per frame, so walking speed depends on frame rate.
-        transform.position= Vector3.MoveTowards(transform.position, temp.transform.position, 0.06f);
+        transform.position= Vector3.MoveTowards(transform.position, door.transform.position, 0.06f);
 
         if (Physics.Raycast(transform.position, transform.forward, out hit, 1f))
 

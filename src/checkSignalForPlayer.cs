@@ -14,9 +14,9 @@ public class checkSignalForPlayer : MonoBehaviour {
 
     public float distance1;
 
-    private bool detctSignal;
+    private bool detectSignal;
 
-    private bool detctSignal1;
+    private bool detectSignal1;
 
     // Use this for initialization
 
@@ -38,12 +38,12 @@ public class checkSignalForPlayer : MonoBehaviour {
 
         {
 
-            // detctSignal logs each signal once until the ray loses its hit.
-            if (hit.collider.tag == "sigstop" && !detctSignal)
+            // detectSignal logs each signal once until the ray loses its hit.
+            if (hit.collider.tag == "sigstop" && !detectSignal)
 
             {
 
-                detctSignal = true;
+                detectSignal = true;
 
                 Debug.Log("stop now");
 
@@ -81,7 +81,7 @@ public class checkSignalForPlayer : MonoBehaviour {
 
             Debug.Log("chalta reh");
 
-            detctSignal = false;
+            detectSignal = false;
 
         }
 
@@ -89,11 +89,11 @@ public class checkSignalForPlayer : MonoBehaviour {
 
         {
 
-            if (hit.collider.tag == "sigstop" && !detctSignal1)
+            if (hit.collider.tag == "sigstop" && !detectSignal1)
 
             {
 
-                detctSignal1 = true;
+                detectSignal1 = true;
 
                 // The signal's parent needs at least two children, or GetChild throws.
                 if (hit.collider.gameObject.transform.parent.transform.GetChild(0).gameObject.activeSelf)
@@ -124,13 +124,13 @@ public class checkSignalForPlayer : MonoBehaviour {
 
         }
 
-        else if (!detctSignal)
+        else if (!detectSignal)
 
         {
 
             Debug.Log("chalta reh");
 
-            detctSignal1 = false;
+            detectSignal1 = false;
 
         }
 

@@ -153,7 +153,7 @@ public class checkparking : MonoBehaviour {
 
                 campos.RotateCam(gameObject);
 
-                StartCoroutine(gamecolpete());
+                StartCoroutine(gamecomplete());
 
                 sound.ChildHurrah();
 
@@ -267,7 +267,7 @@ public class checkparking : MonoBehaviour {
 
 
 
-    IEnumerator gamecolpete()
+    IEnumerator gamecomplete()
 
     {
 
