@@ -32,7 +32,7 @@ public class checkparking : MonoBehaviour {
 
     bool parkingenter;
 
-    public static bool parksucces = false;
+    public static bool parksuccess = false;
 
     public SoundManager sound;
 
@@ -68,7 +68,7 @@ public class checkparking : MonoBehaviour {
 
         passengerloadcount = 0;
 
-        parksucces = false;
+        parksuccess = false;
 
     }
 
@@ -164,11 +164,11 @@ public class checkparking : MonoBehaviour {
             {
 
                 // One characterDelay chain walks the spot's passengers for each successful park.
-                if (!parksucces)
+                if (!parksuccess)
 
                     StartCoroutine(characterDelay());
 
-                parksucces = true;
+                parksuccess = true;
 
                 done1 = true;
 
@@ -176,9 +176,9 @@ public class checkparking : MonoBehaviour {
 
         }
 
-        // Runs every frame while parksucces is true, until parkaccessfalse clears it 3.5 s after
+        // Runs every frame while parksuccess is true, until parkaccessfalse clears it 3.5 s after
         // the characterDelay chain ends.
-        if (parksucces == true)
+        if (parksuccess == true)
 
         {
 
@@ -261,7 +261,7 @@ public class checkparking : MonoBehaviour {
 
         yield return new WaitForSeconds(3.5f);
 
-        parksucces = false;
+        parksuccess = false;
 
     }
 
